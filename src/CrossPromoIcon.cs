@@ -19,11 +19,11 @@ public class CrossPromoIcon : MonoBehaviour
     IEnumerator GetPackages()
     {
         yield return new WaitForSeconds(1);
-        if (PelderixAdSdk.MelrovikAds.CrossPromoPackages != null)
+        if (GssAdSdk.MelrovikAds.CrossPromoPackages != null)
         {
-            SplitUrl(PelderixAdSdk.MelrovikAds.CrossPromoPackages);
+            SplitUrl(GssAdSdk.MelrovikAds.CrossPromoPackages);
             url = url + packageName + ".png";
-            PelderixAdSdk.UtilsPelderixSdk.Log("FINAL URL " + url);
+            GssAdSdk.UtilsPelderixSdk.Log("FINAL URL " + url);
 
             StartCoroutine(GetIcon());
         }
@@ -47,7 +47,7 @@ public class CrossPromoIcon : MonoBehaviour
         }
         else
         {
-            PelderixAdSdk.UtilsPelderixSdk.Log("Internet Not Available");
+            GssAdSdk.UtilsPelderixSdk.Log("Internet Not Available");
         }
     }
 

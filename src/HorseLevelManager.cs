@@ -37,7 +37,7 @@ public class HorseLevelManager : MonoBehaviour {
 		// Time.timeScale carries over between scene loads, so a restart from the pause panel would
 		// otherwise stay frozen.
 		Time.timeScale = 1f;
-		SelteMex.MelrovikAds.logScreen("Horse Stunts Screen");
+		GssAdSdk.MelrovikAds.logScreen("Horse Stunts Screen");
 		horseState = HorseState.InGame;
 		btnTap = GameObject.Find ("BtnTap").GetComponent<AudioSource> ();
 		// The saved level counts from 1, with a default of 1, and is used to index Levels.

@@ -1,0 +1,7 @@
+public static class AlternateAdCall {
+
+	public static void CallInterstitialAd (string placement)
+	{
+		GssAdSdk.MelrovikAds.getInterestitial (placement);
+	}
+}

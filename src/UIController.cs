@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UIController : MonoBehaviour {
+
+	public bool brake;
+
+	public void isBrake (bool value)
+	{
+		brake = value;
+	}
+}
