@@ -73,13 +73,9 @@ public class GameManager : MonoBehaviour {
 			if (t.gameObject.name == "EndPoint") {
 				EndPoint = t.gameObject;
 			}
-			// This is overwritten for every child, so PickupLevel ends up true only when the last
-			// child is named "PickupLevel".
+			// Any child named "PickupLevel" makes this a pickup level.
 			if (t.gameObject.name == "PickupLevel") {
 				PickupLevel = true;	
-			} else {
-						
-				PickupLevel = false;
 			}
 			print("PICK UP LEVEL: "+PickupLevel);
 			if (t.gameObject.name == "Stop") {

@@ -75,6 +75,15 @@ public class TruckTests : Play {
 	}
 
 	[Fact]
+	public void OnAPickupLevelTheLastStopLeavesTheLevelToTheEndPoint ()
+	{
+		Playing ("load 3 Stop Stop PickupLevel");
+		Run ("click GameManager StopDone", "click GameManager StopDone");
+		Assert.True (GM.PickupLevel);
+		Assert.Equal (State.InGame, GM.gameState);
+	}
+
+	[Fact]
 	public void ParkingFillsOverOneAndAHalfSecondsThenEndsTheLevel ()
 	{
 		Playing ();
@@ -157,5 +166,7 @@ public class TruckTests : Play {
 		Assert.Equal (-16.338f, Obj ("Pedestrian").transform.position.y);
 		Run ("collision enter Pedestrian Truck");
 		Assert.Null (GameObject.Find ("Pedestrian"));
+		Run ("load 3 PickupLevel", "move Pedestrian 0 5 0", "wait 0.02");
+		Assert.Equal (5f, Obj ("Pedestrian").transform.position.y);
 	}
 }
