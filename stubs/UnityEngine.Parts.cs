@@ -83,7 +83,7 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float time, deltaTime, unscaledDeltaTime, timeScale = 1f;
+		public static float deltaTime, unscaledDeltaTime, timeScale = 1f;
 	}
 
 	public enum KeyCode { B, H, N, V, Space }

@@ -144,7 +144,6 @@ namespace UnityEngine {
 
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 up => rotation * Vector3.up;
-		public int childCount => children.Count;
 
 		public Transform GetChild (int index) => children [index];
 		public Transform FindChild (string name) => children.FirstOrDefault (c => c.name == name);
@@ -234,7 +233,6 @@ namespace UnityEngine {
 			frame++;
 			Time.unscaledDeltaTime = step;
 			Time.deltaTime = step * Time.timeScale;
-			Time.time += Time.deltaTime;
 			// Awake runs on every active script, also on those that an Awake activates, before any Start.
 			for (var fresh = Fresh (); fresh.Count > 0; fresh = Fresh ())
 				foreach (var script in fresh)
