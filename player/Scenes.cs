@@ -81,6 +81,16 @@ namespace Player {
 			return horse;
 		}
 
+		// A camera that follows the horse from behind and above.
+		static GameObject FollowCam (string name, GameObject horse)
+		{
+			var follow = Add<SmoothFollowCSharp> (name);
+			follow.target = horse.transform;
+			follow.distance = 6f;
+			follow.height = 2f;
+			return follow.gameObject;
+		}
+
 		static void Menu ()
 		{
 			Add<AudioSource> ("BtnTap");
@@ -157,11 +167,7 @@ namespace Player {
 			gm.BriefingPopups = new [] { Blank<Texture> ("Briefing1") };
 			gm.CameraMain = Add<Camera> ("CameraMain").gameObject;
 			gm.TrafficText = Obj ("TrafficText", null, false);
-			var follow = Add<SmoothFollowCSharp> ("SideCam");
-			follow.target = gm.animHorse.transform;
-			follow.distance = 6f;
-			follow.height = 2f;
-			gm.SideCam = follow.gameObject;
+			gm.SideCam = FollowCam ("SideCam", gm.animHorse);
 			gm.Canvas = Obj ("Canvas");
 			gm.animTruck = Obj ("AnimTruck");
 			gm.endTruckPos = At (Obj ("EndTruckPos"), 5, 0, 100);
@@ -209,11 +215,7 @@ namespace Player {
 			manager.LevelFailPanel = Panel ("LevelFailPanel");
 			manager.PausePanel = Panel ("PausePanel");
 			manager.StartCam = Obj ("StartCam");
-			var follow = Add<SmoothFollowCSharp> ("MainCam");
-			follow.target = manager.Horses [0].transform;
-			follow.distance = 6f;
-			follow.height = 2f;
-			manager.MainCam = follow.gameObject;
+			manager.MainCam = FollowCam ("MainCam", manager.Horses [0]);
 			manager.CoinsText = Add<Text> ("CoinsText");
 		}
 	}
