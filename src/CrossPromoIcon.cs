@@ -40,7 +40,7 @@ public class CrossPromoIcon : MonoBehaviour
         WWW www = new WWW(url);
         yield return www;
 
-        if (HasConnection())
+        if (HasConnection() && string.IsNullOrEmpty(www.error))
         {
             crossPromoIconImage.texture = www.texture;
             crossPromoIconImage.enabled = true;

@@ -30,7 +30,7 @@ public class EndPointCollision : MonoBehaviour {
 		if (ColObj.tag == "Player" && GM.gameState == GameManager.GameState.InGame) {
 			
 			// Completing the level takes 1.5 seconds of unbroken stay inside the trigger while the
-			// game is InGame.
+			// game is InGame, once no stops remain.
 			print ("LEVELSUCESSSCHECKKK");
 
 
@@ -39,7 +39,7 @@ public class EndPointCollision : MonoBehaviour {
 			if(curr_time<= 1.5f){
 			curr_time += Time.deltaTime;
 			parkingImage.GetComponent<UnityEngine.UI.Image>().fillAmount = curr_time / 1.5f;
-			}else{
+			}else if (GM.StopsCount <= 0){
 				// Clamping makes the last fill exactly 1 rather than slightly above it.
 				curr_time = 1.5f;
 				parkingImage.GetComponent<UnityEngine.UI.Image>().fillAmount = curr_time / 1.5f;

@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 public class GameManager : MonoBehaviour {
 	
-	private int StopsCount;
+	[HideInInspector]
+	public int StopsCount;
 	int index;
 	public GameObject[] ForkLifters;
 	[HideInInspector]

@@ -110,7 +110,7 @@ void FixedUpdate()
 					
 				}
 				if (valLerpRotateRight > 0f) {
-					gameObject.rigidbody.AddTorque (0f, 2000f *  valLerpRotateRight* Controller.GetAxis("Horizontal") * 0.5f, 0f,ForceMode.Force);
+					gameObject.rigidbody.AddTorque (0f, 2000f *  valLerpRotateRight* (Input.GetKey (KeyCode.N) ? 1f : Controller.GetAxis("Horizontal")) * 0.5f, 0f,ForceMode.Force);
 					}
 				}
 			}
@@ -139,7 +139,7 @@ void FixedUpdate()
 					
 				}
 				if (valLerpRotateLeft < 0f) {
-					gameObject.rigidbody.AddTorque (0f, 2000f *  valLerpRotateLeft* -Controller.GetAxis("Horizontal") * 0.5f, 0f,ForceMode.Force);
+					gameObject.rigidbody.AddTorque (0f, 2000f *  valLerpRotateLeft* (Input.GetKey (KeyCode.B) ? 1f : -Controller.GetAxis("Horizontal")) * 0.5f, 0f,ForceMode.Force);
 			}
 					
 			}

@@ -125,9 +125,9 @@ public class LifterSelection : MonoBehaviour, IinAppPurchaseEvents
 		if (PlayerPrefs.GetInt ("Sound") == 1) {
 			btnTap.Play ();
 		}
-		GssAdSdk.MelrovikAds.destroyBanners ();
 		print(currentLifterNum);	
 		if (PlayerPrefs.GetInt ("Lifter" + currentLifterNum + "Unlock", 0) == 1) {					
+			GssAdSdk.MelrovikAds.destroyBanners ();
 			PlayerPrefs.SetInt ("CurrentLifter", currentLifterNum);
 			Application.LoadLevel (3);
 		}

@@ -69,7 +69,7 @@ public class MainMenu : MonoBehaviour
 		if (PlayerPrefs.GetInt ("Sound") == 1) {
 			btnTap.Play ();
 		}
-		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
+		if (PlayerPrefs.GetInt ("Sound") == 1) {
 			PlayerPrefs.SetInt ("Sound", 0);
 			SoundBtn.GetComponent<RawImage> ().texture = SoundText [0];
 		} else {

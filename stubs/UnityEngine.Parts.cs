@@ -74,6 +74,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Infinity = float.PositiveInfinity;
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Math.Clamp (t, 0f, 1f);
 	}
 
@@ -254,13 +255,15 @@ namespace UnityEngine {
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds (10) };
 		readonly string url;
 		readonly byte[] bytes;
+		public readonly string error;
 
 		public WWW (string url)
 		{
 			this.url = url;
 			try {
 				bytes = http.GetByteArrayAsync (url).Result;
-			} catch (AggregateException) {
+			} catch (AggregateException e) {
+				error = e.InnerException.Message;
 			}
 		}
 

@@ -38,12 +38,12 @@ public class MenuTests : Play {
 	{
 		Run ("load 0", "wait 0.02");
 		Assert.DoesNotContain ("plays", Run ("click MainMenu SoundBtnPressed"));
-		Assert.Equal (0, PlayerPrefs.GetInt ("Sound"));
-		Assert.Equal ("SoundOff", Get<RawImage> ("SoundBtn").texture.name);
-		Assert.DoesNotContain ("plays", Run ("click MainMenu SoundBtnPressed"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("Sound"));
 		Assert.Equal ("SoundOn", Get<RawImage> ("SoundBtn").texture.name);
 		Assert.Contains ("BtnTap plays", Run ("click MainMenu SoundBtnPressed"));
-		Assert.Equal (0, PlayerPrefs.GetInt ("Sound"));
+		Assert.Equal ("SoundOff", Get<RawImage> ("SoundBtn").texture.name);
+		Assert.DoesNotContain ("plays", Run ("click MainMenu SoundBtnPressed"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("Sound"));
 	}
 
 	[Fact]

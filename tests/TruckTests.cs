@@ -110,6 +110,8 @@ public class TruckTests : Play {
 		Playing ("load 3 Stop");
 		Run ("trigger enter EndPoint Truck", "wait 1.6");
 		Assert.Equal (State.InGame, GM.gameState);
+		Assert.True (Obj ("GamePlayUI").activeSelf);
+		Assert.False (Obj ("Controller").activeSelf);
 	}
 
 	[Fact]
@@ -146,6 +148,10 @@ public class TruckTests : Play {
 		Run ("move TrailerHorse 0 31 0", "wait 0.52");
 		Assert.Equal (State.LevelFail, GM.gameState);
 		Assert.Equal (0f, Y ("LevelFailPanel"));
+
+		Playing ();
+		Run ("move TrailerHorse 0 -5 0", "wait 0.02");
+		Assert.Equal (State.LevelFail, GM.gameState);
 	}
 
 	[Fact]
