@@ -32,7 +32,7 @@ public class HorseMove : MonoBehaviour {
 
 		void Start () {
 
-		horseAnim = (Animator)GetComponent (typeof(Animator));
+		horseAnim = GetComponent <Animator>();
 		// GameObject.Find returns null when the object is absent, so the run sound and managers
 		// are optional.
 		if(GameObject.Find("horserun"))

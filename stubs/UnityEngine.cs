@@ -64,7 +64,6 @@ namespace UnityEngine {
 			return component;
 		}
 
-		public Component GetComponent (Type type) => components.FirstOrDefault (type.IsInstanceOfType);
 		public T GetComponent<T> () where T : Component => components.OfType<T> ().FirstOrDefault ();
 		public T[] GetComponents<T> () where T : Component => components.OfType<T> ().ToArray ();
 
@@ -88,7 +87,6 @@ namespace UnityEngine {
 		public Rigidbody rigidbody => gameObject.rigidbody;
 		public AudioSource audio => GetComponent<AudioSource> ();
 
-		public Component GetComponent (Type type) => gameObject.GetComponent (type);
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T> ();
 	}
 
