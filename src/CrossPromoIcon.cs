@@ -57,7 +57,7 @@ public class CrossPromoIcon : MonoBehaviour
         {
             // A successful DNS lookup counts as online; any exception means offline and keeps the
             // icon hidden.
-            System.Net.IPHostEntry i = System.Net.Dns.GetHostEntry("www.google.com");
+            Dns.GetHostEntry("www.google.com");
             return true;
         }
         catch
