@@ -53,8 +53,8 @@ public class EndPointCollision : MonoBehaviour {
 	}
 
 
-	void OnTriggerExit(Collider colobj){
-		if (colobj.tag == "Player") {
+	void OnTriggerExit(Collider ColObj){
+		if (ColObj.tag == "Player") {
 			
 			// Leaving the trigger drops all progress, so the hold has to start again from zero.
 			curr_time = 0;

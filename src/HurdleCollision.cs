@@ -27,9 +27,9 @@ public class HurdleCollision : MonoBehaviour {
 			HLM.HurdleHit();
 		}
 	}
-	void OnCollisionExit(Collision coloBj)
+	void OnCollisionExit(Collision ColObj)
 	{
-		if(coloBj.gameObject.tag == "Horse" && HLM.horseState == HorseLevelManager.HorseState.InGame)
+		if(ColObj.gameObject.tag == "Horse" && HLM.horseState == HorseLevelManager.HorseState.InGame)
 		{
 			canReduce = true;
 		}
@@ -37,9 +37,9 @@ public class HurdleCollision : MonoBehaviour {
 	/// <summary>
 	/// Each hurdle's trigger pays 10 coins once into the saved "Coins" total, which starts at 0.
 	/// </summary>
-	void OnTriggerEnter(Collider Colobj)
+	void OnTriggerEnter(Collider ColObj)
 	{
-		if(Colobj.tag == "Horse" && !isDone)
+		if(ColObj.tag == "Horse" && !isDone)
 		{
 			print ("HURDLE DONE");
 			isDone = true;
